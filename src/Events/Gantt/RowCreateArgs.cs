@@ -1,0 +1,24 @@
+using DayPilot.Web.Mvc.Json;
+
+namespace DayPilot.Web.Mvc.Events.Gantt
+{
+    public class RowCreateArgs : DayPilotArgs
+    {
+
+        internal RowCreateArgs(JsonData parameters, JsonData data)
+        {
+            // Text is settable, so a handler can change the name before using it.
+            Text = (string) parameters["text"];
+            Data = data;
+        }
+
+        public string Text { get; set; }
+
+        internal static RowCreateArgs FromJson(JsonData parameters, JsonData data)
+        {
+            var e = new RowCreateArgs(parameters, data);
+            return e;
+        }
+
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using DayPilot.Web.Mvc.Enums.Scheduler;
+using DayPilot.Web.Mvc.Json;
+
+namespace DayPilot.Web.Mvc.Events.Scheduler
+{
+    /// <summary>
+    /// Arguments for a double click on a row header, identified by its flat row index.
+    /// </summary>
+    public class RowDoubleClickArgs : DayPilotArgs
+    {
+        internal RowDoubleClickArgs(JsonData parameters, JsonData data) 
+        {
+            Index = (int)parameters["resource"]["index"];
+            Data = data;
+        }
+
+        public int Index { get; private set; }
+        public Resource Resource { get; internal set; }
+
+        internal static RowDoubleClickArgs FromJson(JsonData parameters, JsonData data, ResourceCollection resources)
+        {
+            var args = new RowDoubleClickArgs(parameters, data);
+            // Resource is filled only here; the constructor alone leaves it null.
+            args.Resource = resources.FindByIndex(args.Index);
+            return args;
+        }
+    }
+}
