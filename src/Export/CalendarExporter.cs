@@ -1214,7 +1214,7 @@ namespace DayPilot.Web.Mvc.Export
             _days = new List<Day>();
 
             // sort events
-            Items.Sort(new Data.EventComparer());
+            Items.Sort(new EventComparer());
 
             if (config.ViewType == ViewType.Resources)
             {

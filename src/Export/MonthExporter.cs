@@ -642,6 +642,8 @@ namespace DayPilot.Web.Mvc.Export {
 
             var recurrenceExceptions = new List<RecurEx>();
             var recurringEvents = new List<Recurrence.RecurEvent>();
+            // The sort fields are read from each item along with the event.
+            mappings.SortFields = SortFields;
 
             foreach (object o in Events)
             {
@@ -654,7 +656,7 @@ namespace DayPilot.Web.Mvc.Export {
                 if (String.IsNullOrEmpty(mappings.RecurrenceField))
                 {
                     var a = DoBeforeEventRecurrence(e);
-                    RecurringRule rule = a.Rule;
+                    RecurrenceRule rule = a.Rule;
                     if (rule != null)
                     {
                         RecurEvent revent = RecurEvent.FromRule(rule, e.Start, e.End, e.Id, e);

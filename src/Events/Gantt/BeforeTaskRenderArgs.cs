@@ -55,14 +55,14 @@ namespace DayPilot.Web.Mvc.Events.Gantt
                 e.End = e.Start;
             }
 
-            // Any task with children is shown as a group, whatever type it was given. In Parent
-            // mode its span is taken from ChildrenStartEnd, and both Start and End must have
-            // values there, or .Value throws.
+            // Any task with children is shown as a group, whatever type it was given. In Auto
+            // mode its span is taken from ChildrenStartEnd, which has values whenever there are
+            // children.
             if (task.Children.Count > 0)
             {
                 e.Type = TaskType.Group;
 
-                if (gantt.TaskGroupMode == TaskGroupMode.Parent)
+                if (gantt.TaskGroupMode == TaskGroupMode.Auto)
                 {
                     var se = task.ChildrenStartEnd();
                     e.Start = se.Start.Value;
@@ -418,14 +418,14 @@ namespace DayPilot.Web.Mvc.Events.Gantt
             public bool DeleteEnabled { get; set; }
 
             /// <summary>
-            /// True only for a Regular task with no children; only such boxes get inner html in
+            /// True only for a plain Task with no children; only such boxes get inner html in
             /// ToJson.
             /// </summary>
             private bool IsRegular
             {
                 get
                 {
-                    return _args.Task.Type == TaskType.Regular && _args.Task.Children.Count == 0;
+                    return _args.Task.Type == TaskType.Task && _args.Task.Children.Count == 0;
                 }
             }
 

@@ -6,8 +6,6 @@ using DayPilot.Web.Mvc.Data;
 
 using DayPilot.Web.Mvc.Enums;
 using DayPilot.Web.Mvc.Json;
-using DayPilot.Web.Mvc.Properties;
-using DayPilot.Web.Mvc.Recurrence.Generation;
 
 namespace DayPilot.Web.Mvc.Events.Scheduler
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using DayPilot.Web.Mvc.Data;
 
 
-using DayPilot.Web.Mvc.Drawing;
 using DayPilot.Web.Mvc.Enums;
 
 using DayPilot.Web.Mvc.Json;

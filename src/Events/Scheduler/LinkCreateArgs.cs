@@ -18,6 +18,7 @@ namespace DayPilot.Web.Mvc.Events.Scheduler
             // The raw type string is handed to LinkTypeParser, which decides what values it
             // accepts.
             Type = LinkTypeParser.Parse((string)parameters["type"]);
+            Data = data;
         }
 
         public string FromId { get; private set; }

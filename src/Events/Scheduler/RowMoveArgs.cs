@@ -66,7 +66,11 @@ namespace DayPilot.Web.Mvc.Events.Scheduler
             int targetIndex = targetParent.IndexOf(Target);
 
             // If Source came before Target in the same parent, removing it shifts Target down one
-            // place, so inserts use the index captured beforehand.
+            // place, so the captured index is moved down with it.
+            if (parent == targetParent && parent.IndexOf(Source) < targetIndex)
+            {
+                targetIndex--;
+            }
             parent.Remove(Source);
 
             switch (Position)
