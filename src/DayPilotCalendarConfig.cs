@@ -61,6 +61,7 @@ namespace DayPilot.Web.Mvc
             BusinessBeginsHour = 9;
             BusinessEndsHour = 18;
             HeightSpec = HeightSpec.BusinessHours;
+            ScrollPositionHour = 9;
             Height = 300;
             HourWidth = 45;
             ColumnMarginRight = 5;

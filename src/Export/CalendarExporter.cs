@@ -233,7 +233,7 @@ namespace DayPilot.Web.Mvc.Export
             {
                 // width in percent
                 int w;
-                bool success = Int32.TryParse(config.Width.Replace("px", ""), out w);
+                bool success = Int32.TryParse(config.Width.Replace("%", ""), out w);
                 if (success)
                 {
                     return wrap * w / 100;
