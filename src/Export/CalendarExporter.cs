@@ -94,96 +94,12 @@ namespace DayPilot.Web.Mvc.Export
                 return;
             }
 
-            var recurrenceExceptions = new List<RecurEx>();
-            var recurrenceTemplates = new List<RecurEvent>();
-
             // The sort fields go into the mappings before any item is parsed, so they must be set
             // before the loop reads the first row.
             mappings.SortFields = SortFields;   // preparation needed by the mapping logic
-            foreach (object o in events)
-            {
-                Event item = EventDataLoader.ParseDataItem(o, mappings);
-
-                if (String.IsNullOrEmpty(mappings.RecurrenceField))
-                {
-                    // no recurrence field specified, check if the event has to be expanded
-                    BeforeEventRecurrenceArgs args = DoBeforeEventRecurrence(item);
-                    if (args.Rule != null)
-                    {
-                        RecurEvent together = RecurEvent.FromRule(args.Rule, item.Start, item.End, item.Id, item);
-                        together.FirstDayOfWeek = ResolvedWeekStart;
-                        recurrenceTemplates.Add(together);
-                    }
-                }
-                else
-                {
-                    // recurrence field specified, check if it is a recurring event or an exception
-                    RecurInfo recur = RecurInfo.Parse(PropertyLoader.GetString(o, mappings.RecurrenceField, "DataRecurrenceField"), item.Id, item.Start, item.End, item); ;
-
-                    switch (recur.Type)
-                    {
-                        case RecurType.Deleted:
-                            recurrenceExceptions.Add((RecurEx)recur);
-                            break;
-                        case RecurType.Modified:
-                            recurrenceExceptions.Add((RecurEx)recur);
-                            break;
-                        case RecurType.Event:
-                            recurrenceTemplates.Add((RecurEvent)recur);
-                            // A recurring master is only a template. Its instances are added later
-                            // from its occurrences, never the master row itself.
-                            continue;  // events are not added directly
-                    }
-
-                    // Deleted and modified exceptions are skipped here as well. They only reach
-                    // the output through the template that owns them, which stops them showing
-                    // twice.
-                    if (recur.Type != RecurType.None)
-                    {
-                        continue;
-                    }
-                }
-
-                Items.Add(item);
-
-            } // foreach
-
-            // Every template is offered every collected exception. Deciding which exceptions
-            // belong to which template is left to the template.
-            foreach (RecurEvent template in recurrenceTemplates)
-            {
-                foreach (RecurEx recx in recurrenceExceptions)
-                {
-                    template.AddRecurexSilent(recx);
-                }
-
-                Event parent = (Event)template.Tag;
-
-                // Occurrences are generated only up to the end of the exported range, which is
-                // StartDate plus Days.
-                foreach (Occurrence occurrence in template.Occurrences(StartDate.AddDays(Days)))
-                {
-                    Event item = new Event(occurrence.Start, occurrence.End, occurrence.Id, parent.Text, parent.ResourceId, parent.Tags, parent.ServerTags, parent.AllDay);
-                    item.Source = parent.Source;
-
-                    // A modified occurrence replaces the generated instance with the event stored
-                    // in the exception. The recurrence flags set below still apply to it.
-                    if (occurrence.Modified)
-                    {
-                        item = (Event)occurrence.Tag;
-                    }
-
-                    item.RecurrentMasterId = parent.Id;
-                    item.Recurrent = true;
-
-                    if (item.End >= VisibleStartHour)
-                    {
-                        Items.Add(item);
-                    }
-                }
-
-            }
-
+            // Occurrences are generated only up to the end of the exported range, which is
+            // StartDate plus Days.
+            Items = EventDataLoader.Load(events, mappings, e => DoBeforeEventRecurrence(e).Rule, ResolvedWeekStart, StartDate, StartDate.AddDays(Days));
         }
 
         /*

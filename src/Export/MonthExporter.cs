@@ -640,93 +640,9 @@ namespace DayPilot.Web.Mvc.Export {
                 return;
             }
 
-            var recurrenceExceptions = new List<RecurEx>();
-            var recurringEvents = new List<Recurrence.RecurEvent>();
             // The sort fields are read from each item along with the event.
             mappings.SortFields = SortFields;
-
-            foreach (object o in Events)
-            {
-
-                Data.Event e = Data.EventDataLoader.ParseDataItem(o, mappings);
-                
-                // Without a recurrence field, recurrence can only come from the args returned by
-                // DoBeforeEventRecurrence. As built there, those args carry whatever rule their
-                // constructor sets.
-                if (String.IsNullOrEmpty(mappings.RecurrenceField))
-                {
-                    var a = DoBeforeEventRecurrence(e);
-                    RecurrenceRule rule = a.Rule;
-                    if (rule != null)
-                    {
-                        RecurEvent revent = RecurEvent.FromRule(rule, e.Start, e.End, e.Id, e);
-                        // The series uses the configured week start so weekly rules line up with
-                        // the grid's weeks.
-                        revent.FirstDayOfWeek = config.ResolvedWeekStart;
-                        recurringEvents.Add(revent);
-                    }
-                }
-                else
-                {
-                    var info = RecurInfo.Parse(Utils.PropertyLoader.GetString(o, mappings.RecurrenceField, "DataRecurrenceField"), e.Id, e.Start, e.End, e);
-                    switch (info.Type)
-                    {
-                        case RecurType.Deleted:
-                            recurrenceExceptions.Add((RecurEx)info);
-                            break;
-                        case RecurType.Modified:
-                            recurrenceExceptions.Add((RecurEx)info);
-                            break;
-                        case RecurType.Event:
-                            recurringEvents.Add((RecurEvent)info);
-                            break;
-                    }
-                    // Masters and exceptions are not added as plain events. They appear only
-                    // through the occurrence expansion below, so a master is not drawn twice.
-                    if (info.Type != RecurType.None)
-                    {
-                        // skip recurring events because they will be handled later
-                        continue;
-                    }
-                }
-                Items.Add(e);
-            }
-
-
-            // process recurring events and apply the exceptions
-            foreach (var rev in recurringEvents)
-            {
-                foreach (var rex in recurrenceExceptions)
-                {
-                    // Every exception is offered to every series. The pairing of an exception with
-                    // its series happens inside AddRecurexSilent.
-                    rev.AddRecurexSilent(rex);
-                }
-
-                var templateEvent = (Data.Event) rev.Tag;
-                
-                // Occurrences are generated only up to VisibleEnd. Those ending before
-                // VisibleStart are filtered out below, so only occurrences that touch the visible
-                // range are kept.
-                foreach (var occ in rev.Occurrences(VisibleEnd))
-                {
-                    Data.Event instance = new Data.Event(occ.Start, occ.End, occ.Id, templateEvent.Text, templateEvent.ResourceId, templateEvent.Tags, templateEvent.ServerTags, templateEvent.AllDay);
-                    instance.Source = templateEvent.Source;
-                    if (occ.Modified)
-                    {
-                        // A modified occurrence is replaced by the event stored for the exception.
-                        // It is still tagged with the master id and marked as recurrent.
-                        instance = (Data.Event)occ.Tag;
-                    }
-                    instance.RecurrentMasterId = templateEvent.Id;
-                    instance.Recurrent = true;
-                    // The test uses >=, so an occurrence ending exactly at VisibleStart is kept.
-                    if (instance.End >= VisibleStart)
-                    {
-                        Items.Add(instance);
-                    }
-                }
-            }
+            Items = Data.EventDataLoader.Load(Events, mappings, e => DoBeforeEventRecurrence(e).Rule, config.ResolvedWeekStart, VisibleStart, VisibleEnd);
         }
 
         private Events.Month.BeforeEventRecurrenceArgs DoBeforeEventRecurrence(Data.Event ev) {
