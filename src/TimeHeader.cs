@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using DayPilot.Web.Mvc.Enums;
 using DayPilot.Web.Mvc.Json;
@@ -42,5 +43,14 @@ namespace DayPilot.Web.Mvc
 
     public class TimeCellCollection : List<TimeCell>
     {
+        internal List<Hashtable> GetJson()
+        {
+            var result = new List<Hashtable>();
+            foreach (TimeCell cell in this)
+            {
+                result.Add(cell.GetJson());
+            }
+            return result;
+        }
     }
 }
