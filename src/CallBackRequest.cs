@@ -46,6 +46,17 @@ namespace DayPilot.Web.Mvc
             return new ArgumentException(String.Format("Unknown callback action: '{0}'.", Action));
         }
 
+        /// <summary>
+        /// Writes value under key unless it is null or an empty string.
+        /// </summary>
+        internal static void Put(Hashtable h, string key, object value)
+        {
+            if (value != null && !"".Equals(value))
+            {
+                h[key] = value;
+            }
+        }
+
         internal static ActionResult Answer(Hashtable answer)
         {
             var result = new ContentResult();

@@ -35,12 +35,12 @@ namespace DayPilot.Web.Mvc.Data
         internal Hashtable ToHashtable()
         {
             var result = new Hashtable();
-            Put(result, "left", Left);
-            Put(result, "right", Right);
-            Put(result, "top", Top);
-            Put(result, "bottom", Bottom);
-            Put(result, "width", Width);
-            Put(result, "height", Height);
+            CallBackRequest.Put(result, "left", Left);
+            CallBackRequest.Put(result, "right", Right);
+            CallBackRequest.Put(result, "top", Top);
+            CallBackRequest.Put(result, "bottom", Bottom);
+            CallBackRequest.Put(result, "width", Width);
+            CallBackRequest.Put(result, "height", Height);
             if (HorizontalAlignment != AreaHorizontalAlignment.Default)
             {
                 result["horizontalAlignment"] = HorizontalAlignment.ToString().ToLower();
@@ -51,20 +51,12 @@ namespace DayPilot.Web.Mvc.Data
             }
             result["visibility"] = Visibility.ToString();
             result["action"] = Action.ToString();
-            Put(result, "js", JavaScript);
-            Put(result, "menu", Menu);
-            Put(result, "html", Html);
-            Put(result, "cssClass", CssClass);
-            Put(result, "backColor", BackColor);
+            CallBackRequest.Put(result, "js", JavaScript);
+            CallBackRequest.Put(result, "menu", Menu);
+            CallBackRequest.Put(result, "html", Html);
+            CallBackRequest.Put(result, "cssClass", CssClass);
+            CallBackRequest.Put(result, "backColor", BackColor);
             return result;
-        }
-
-        private static void Put(Hashtable h, string key, object value)
-        {
-            if (value != null)
-            {
-                h[key] = value;
-            }
         }
     }
 }

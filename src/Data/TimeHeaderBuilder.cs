@@ -79,7 +79,7 @@ namespace DayPilot.Web.Mvc.Data
                     cell.Level = level;
                     cell.IsColGroup = level < headers.Count - 1;
                     cell.BackColor = _parent.HourNameBackColor;
-                    cell.InnerHtml = Name(timeCell.Start, groupBy == GroupBy.Cell ? TimeScaleParser.ToGroupBy(_parent.Scale) : groupBy);
+                    cell.InnerHtml = Name(timeCell.Start, groupBy);
                     result.Add(cell);
                 }
             }
@@ -150,6 +150,12 @@ namespace DayPilot.Web.Mvc.Data
         private string Name(DateTime start, GroupBy groupBy)
         {
             var format = _parent.DateTimeFormatInfo;
+            // A cell of the timeline is named as its scale unit; cells of a set duration by the
+            // time they start.
+            if (groupBy == GroupBy.Cell && TimeScaleParser.ToGroupBy(_parent.Scale) != GroupBy.None)
+            {
+                groupBy = TimeScaleParser.ToGroupBy(_parent.Scale);
+            }
             switch (groupBy)
             {
                 case GroupBy.Hour:
