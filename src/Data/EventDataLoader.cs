@@ -70,6 +70,9 @@ namespace DayPilot.Web.Mvc.Data
                     if (rule != null)
                     {
                         recurringEvents.Add(RecurEvent.FromRule(rule, e.Start, e.End, e.Id, e));
+                        // Like a master from the recurrence field, it appears only through its
+                        // occurrences.
+                        continue;
                     }
                 }
                 else
