@@ -57,8 +57,12 @@ namespace DayPilot.Web.Mvc
             }
         }
 
-        internal static ActionResult Answer(Hashtable answer)
+        /// <summary>
+        /// The JSON answer; a bubble handler's HTML goes with it.
+        /// </summary>
+        internal static ActionResult Answer(Hashtable answer, string bubbleHtml)
         {
+            Put(answer, "bubbleHtml", bubbleHtml);
             var result = new ContentResult();
             result.Content = SimpleJsonSerializer.Serialize(answer);
             result.ContentType = "application/json";

@@ -143,12 +143,7 @@ namespace DayPilot.Web.Mvc
                 default:
                     throw request.UnknownAction();
             }
-            var answer = GetAnswer();
-            if (bubbleHtml != null)
-            {
-                answer["bubbleHtml"] = bubbleHtml;
-            }
-            return CallBackRequest.Answer(answer);
+            return CallBackRequest.Answer(GetAnswer(), bubbleHtml);
         }
 
         /// <summary>
@@ -215,14 +210,7 @@ namespace DayPilot.Web.Mvc
                 return answer;
             }
             var builder = new TimeHeaderBuilder(new GanttTimeHeaderParent(this));
-            var timeline = builder.GetTimeline();
-            var headerJson = new List<Hashtable>();
-            foreach (var cell in builder.GetHeaders(timeline))
-            {
-                headerJson.Add(cell.ToJson());
-            }
-            answer["timeline"] = timeline.GetJson();
-            answer["timeHeader"] = headerJson;
+            var timeline = builder.AddTo(answer);
             answer["columns"] = ColumnsJson();
             answer["separators"] = SeparatorsJson();
             var cells = new List<Hashtable>();

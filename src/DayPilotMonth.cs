@@ -114,12 +114,7 @@ namespace DayPilot.Web.Mvc
                 default:
                     throw request.UnknownAction();
             }
-            var answer = GetAnswer();
-            if (bubbleHtml != null)
-            {
-                answer["bubbleHtml"] = bubbleHtml;
-            }
-            return CallBackRequest.Answer(answer);
+            return CallBackRequest.Answer(GetAnswer(), bubbleHtml);
         }
 
         /// <summary>

@@ -102,7 +102,7 @@ namespace DayPilot.Web.Mvc
                 answer["busy"] = BusyDays();
                 answer["cells"] = RenderCells();
             }
-            return CallBackRequest.Answer(answer);
+            return CallBackRequest.Answer(answer, null);
         }
 
         /// <summary>

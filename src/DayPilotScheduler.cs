@@ -182,12 +182,7 @@ namespace DayPilot.Web.Mvc
                 default:
                     throw request.UnknownAction();
             }
-            var answer = GetAnswer();
-            if (bubbleHtml != null)
-            {
-                answer["bubbleHtml"] = bubbleHtml;
-            }
-            return CallBackRequest.Answer(answer);
+            return CallBackRequest.Answer(GetAnswer(), bubbleHtml);
         }
 
         /// <summary>
@@ -254,9 +249,7 @@ namespace DayPilot.Web.Mvc
             }
             answer["resources"] = RenderResources(Resources);
             var builder = new TimeHeaderBuilder(new SchedulerTimeHeaderParent(this));
-            var timeline = builder.GetTimeline();
-            answer["timeline"] = timeline.GetJson();
-            answer["timeHeader"] = builder.GetHeaders(timeline).ConvertAll(c => c.ToJson());
+            var timeline = builder.AddTo(answer);
             var cells = new List<Hashtable>();
             RenderCells(Resources, timeline, builder, cells);
             answer["cells"] = cells;

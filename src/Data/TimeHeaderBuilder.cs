@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using DayPilot.Web.Mvc.Enums;
 using DayPilot.Web.Mvc.Utils;
@@ -24,7 +25,7 @@ namespace DayPilot.Web.Mvc.Data
         /// says so; it is offered as hidden when it is outside business time and ShowNonBusiness
         /// is off.
         /// </summary>
-        internal TimeCellCollection GetTimeline()
+        private TimeCellCollection GetTimeline()
         {
             var result = new TimeCellCollection();
             if (_parent.Scale == TimeScale.Manual)
@@ -54,7 +55,7 @@ namespace DayPilot.Web.Mvc.Data
         /// One row of cells for each TimeHeader, the timeline cells grouped by its GroupBy, each
         /// passed to DoBeforeTimeHeaderRender.
         /// </summary>
-        internal List<TimeHeaderCell> GetHeaders(TimeCellCollection timeline)
+        private List<TimeHeaderCell> GetHeaders(TimeCellCollection timeline)
         {
             var result = new List<TimeHeaderCell>();
             var headers = _parent.TimeHeadersResolved;
@@ -88,6 +89,18 @@ namespace DayPilot.Web.Mvc.Data
                 _parent.DoBeforeTimeHeaderRender(Events.Scheduler.BeforeTimeHeaderRenderArgs.FromCell(cell));
             }
             return result;
+        }
+
+        /// <summary>
+        /// Writes the timeline and the time header cells into a callback answer; returns the
+        /// timeline.
+        /// </summary>
+        internal TimeCellCollection AddTo(Hashtable answer)
+        {
+            var timeline = GetTimeline();
+            answer["timeline"] = timeline.GetJson();
+            answer["timeHeader"] = GetHeaders(timeline).ConvertAll(c => c.ToJson());
+            return timeline;
         }
 
         /// <summary>

@@ -11,7 +11,8 @@ namespace DayPilot.Web.Mvc.Json
     /// <summary>
     /// A JSON value: object, array, string, number, boolean or null. Reading a missing key gives
     /// C# null, reading a JSON null gives an instance whose IsNull is true. Setting a key on a new
-    /// instance makes it an object.
+    /// instance makes it an object. (string) of a number gives its text and of null gives null;
+    /// (bool) of null is false; (DateTime) reads the sortable "s" form that the library writes.
     /// </summary>
     public class JsonData : IEnumerable
     {
