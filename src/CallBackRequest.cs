@@ -41,6 +41,22 @@ namespace DayPilot.Web.Mvc
             return Header[key] != null && !Header[key].IsNull;
         }
 
+        /// <summary>
+        /// The header's date under key, or current when the header has none.
+        /// </summary>
+        internal DateTime HeaderDate(string key, DateTime current)
+        {
+            return Has(key) ? (DateTime)Header[key] : current;
+        }
+
+        /// <summary>
+        /// The header's number under key, or current when the header has none.
+        /// </summary>
+        internal int HeaderInt(string key, int current)
+        {
+            return Has(key) ? (int)Header[key] : current;
+        }
+
         internal ArgumentException UnknownAction()
         {
             return new ArgumentException(String.Format("Unknown callback action: '{0}'.", Action));

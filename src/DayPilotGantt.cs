@@ -165,25 +165,13 @@ namespace DayPilot.Web.Mvc
 
         private void LoadHeader(CallBackRequest request)
         {
-            if (request.Has("startDate"))
-            {
-                StartDate = (DateTime)request.Header["startDate"];
-            }
-            if (request.Has("days"))
-            {
-                Days = (int)request.Header["days"];
-            }
+            StartDate = request.HeaderDate("startDate", StartDate);
+            Days = request.HeaderInt("days", Days);
+            CellDuration = request.HeaderInt("cellDuration", CellDuration);
+            CellWidth = request.HeaderInt("cellWidth", CellWidth);
             if (request.Has("scale"))
             {
                 Scale = TimeScaleParser.Parse((string)request.Header["scale"]);
-            }
-            if (request.Has("cellDuration"))
-            {
-                CellDuration = (int)request.Header["cellDuration"];
-            }
-            if (request.Has("cellWidth"))
-            {
-                CellWidth = (int)request.Header["cellWidth"];
             }
             if (request.Has("cellWidthSpec"))
             {

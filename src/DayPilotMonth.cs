@@ -54,10 +54,7 @@ namespace DayPilot.Web.Mvc
         public ActionResult CallBack(Controller controller)
         {
             var request = CallBackRequest.Read(controller);
-            if (request.Has("startDate"))
-            {
-                StartDate = (DateTime)request.Header["startDate"];
-            }
+            StartDate = request.HeaderDate("startDate", StartDate);
             _updateType = CallBackUpdateType.None;
             var p = request.Parameters;
             var d = request.Data;

@@ -75,14 +75,8 @@ namespace DayPilot.Web.Mvc
         public ActionResult CallBack(Controller controller)
         {
             var request = CallBackRequest.Read(controller);
-            if (request.Has("startDate"))
-            {
-                StartDate = (DateTime)request.Header["startDate"];
-            }
-            if (request.Has("showMonths"))
-            {
-                ShowMonths = (int)request.Header["showMonths"];
-            }
+            StartDate = request.HeaderDate("startDate", StartDate);
+            ShowMonths = request.HeaderInt("showMonths", ShowMonths);
             _update = false;
             switch (request.Action)
             {
