@@ -155,8 +155,8 @@ namespace DayPilot.Web.Mvc
         }
 
         /// <summary>
-        /// EventsOnly sends the tasks and links; Full also sends the timeline, time headers,
-        /// columns, separators and cells.
+        /// EventsOnly sends the tasks and links; Full also sends the start date, days, timeline,
+        /// time headers, columns, separators and cells.
         /// </summary>
         protected void Update(CallBackUpdateType updateType)
         {
@@ -197,6 +197,8 @@ namespace DayPilot.Web.Mvc
             {
                 return answer;
             }
+            answer["startDate"] = StartDate.ToString("s");
+            answer["days"] = Days;
             var builder = new TimeHeaderBuilder(new GanttTimeHeaderParent(this));
             var timeline = builder.AddTo(answer);
             answer["columns"] = ColumnsJson();

@@ -123,7 +123,8 @@ namespace DayPilot.Web.Mvc
         }
 
         /// <summary>
-        /// EventsOnly sends the events; Full also sends the day cells and the headers.
+        /// EventsOnly sends the events; Full also sends the start date, the day cells and the
+        /// headers.
         /// </summary>
         protected void Update(CallBackUpdateType updateType)
         {
@@ -143,7 +144,7 @@ namespace DayPilot.Web.Mvc
             {
                 return answer;
             }
-            answer["startDate"] = VisibleStart.ToString("s");
+            answer["startDate"] = StartDate.ToString("s");
             answer["cells"] = RenderCells();
             answer["headers"] = RenderHeaders();
             return answer;

@@ -194,8 +194,8 @@ namespace DayPilot.Web.Mvc
         }
 
         /// <summary>
-        /// EventsOnly sends the events; Full also sends the resources, timeline, time headers and
-        /// cells.
+        /// EventsOnly sends the events; Full also sends the start date, days, resources, timeline,
+        /// time headers and cells.
         /// </summary>
         protected void Update(CallBackUpdateType updateType)
         {
@@ -236,6 +236,8 @@ namespace DayPilot.Web.Mvc
                 return answer;
             }
             answer["resources"] = RenderResources(Resources);
+            answer["startDate"] = StartDate.ToString("s");
+            answer["days"] = Days;
             var builder = new TimeHeaderBuilder(new SchedulerTimeHeaderParent(this));
             var timeline = builder.AddTo(answer);
             var cells = new List<Hashtable>();

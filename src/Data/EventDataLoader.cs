@@ -124,6 +124,7 @@ namespace DayPilot.Web.Mvc.Data
                 {
                     Event instance = new Event(occ.Start, occ.End, occ.Id, templateEvent.Text, templateEvent.ResourceId, templateEvent.Tags, templateEvent.ServerTags, templateEvent.AllDay);
                     instance.Source = templateEvent.Source;
+                    instance.Sort = templateEvent.Sort;
                     if (occ.Modified)
                     {
                         // A modified occurrence is replaced by the event stored for the exception.

@@ -37,7 +37,8 @@ namespace DayPilot.Web.Mvc.Data
                 return result;
             }
             var end = _parent.DaysMode ? _parent.VisibleStart.AddDays(1) : _parent.EndDate;
-            var start = _parent.Scale == TimeScale.CellDuration ? _parent.VisibleStart : GroupStart(_parent.VisibleStart, TimeScaleParser.ToGroupBy(_parent.Scale));
+            var unit = TimeScaleParser.ToGroupBy(_parent.Scale);
+            var start = unit == GroupBy.None ? _parent.VisibleStart : GroupStart(_parent.VisibleStart, unit);
             while (start < end)
             {
                 var cellEnd = NextCell(start);

@@ -11,9 +11,9 @@ using RecurEvent = DayPilot.Web.Mvc.Recurrence.RecurEvent;
 
 namespace DayPilot.Web.Mvc.Export {
     /// <summary>
-    /// Renders a month grid with its events into a bitmap. Load events with EventsFromEnumerable
-    /// and set EventSortExpression before exporting, because both are read while the image is
-    /// built.
+    /// Renders a month grid with its events into a bitmap. Set EventSortExpression before
+    /// loading events with EventsFromEnumerable, because the sort fields' values are read while
+    /// the events are loaded.
     /// </summary>
     public class MonthExporter {
         private List<Data.Event> Items = new List<Data.Event>();

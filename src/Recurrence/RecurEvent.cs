@@ -39,8 +39,9 @@ namespace DayPilot.Web.Mvc.Recurrence
         }
 
         /// <summary>
-        /// The occurrences that start before until, in order, without the deleted ones and with
-        /// the modified ones in place of those they replace.
+        /// The occurrences that start before until, in the order of the series, without the
+        /// deleted ones and with the modified ones in place of those they replace; a modified one
+        /// moved from a later start to before until is listed too.
         /// </summary>
         internal IEnumerable<Occurrence> Occurrences(DateTime until)
         {
@@ -48,7 +49,8 @@ namespace DayPilot.Web.Mvc.Recurrence
             int count = 0;
             foreach (var start in Starts())
             {
-                if (start >= until || (_rule.Count != null && count >= _rule.Count) || (_rule.End != null && start > _rule.End))
+                bool late = start >= until;
+                if ((late && !_exceptions.Any(e => e.Type == RecurType.Modified && e.OccurrenceStart >= start && e.Start < until)) || (_rule.Count != null && count >= _rule.Count) || (_rule.End != null && start > _rule.End))
                 {
                     yield break;
                 }
@@ -56,9 +58,12 @@ namespace DayPilot.Web.Mvc.Recurrence
                 var ex = _exceptions.FirstOrDefault(e => e.OccurrenceStart == start);
                 if (ex == null)
                 {
-                    yield return new Occurrence(start, start + duration, null, false, null);
+                    if (!late)
+                    {
+                        yield return new Occurrence(start, start + duration, null, false, null);
+                    }
                 }
-                else if (ex.Type == RecurType.Modified)
+                else if (ex.Type == RecurType.Modified && (!late || ex.Start < until))
                 {
                     yield return new Occurrence(ex.Start, ex.End, ex.Id, true, ex.Tag);
                 }

@@ -31,6 +31,15 @@ namespace Backend.Tests
                 Update();
             }
 
+            protected override void OnCommand(CommandArgs e)
+            {
+                if (e.Command == "next")
+                {
+                    StartDate = StartDate.AddDays(Days);
+                    Update();
+                }
+            }
+
             protected override void OnTaskMove(TaskMoveArgs e)
             {
                 Moved = e;
@@ -77,6 +86,9 @@ namespace Backend.Tests
             answer = Host.Answer(new MyGantt().CallBack(Host.Post("Command", "{'command': 'refresh'}")));
             Assert.Equal("None", (string)answer["updateType"]);
             Assert.Null(answer["tasks"]);
+            answer = Host.Answer(new MyGantt().CallBack(Host.Post("Command", "{'command': 'next'}")));
+            Assert.Equal("2024-03-11T00:00:00", (string)answer["startDate"]);
+            Assert.Equal(7, (int)answer["days"]);
             var error = Assert.Throws<ArgumentException>(() => new MyGantt().CallBack(Host.Post("TaskFly", "{}")));
             Assert.Contains("TaskFly", error.Message);
         }

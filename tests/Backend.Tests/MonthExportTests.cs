@@ -68,19 +68,21 @@ namespace Backend.Tests
             Assert.Throws<ArgumentException>(() => new MonthExporter().EventSortExpression = "start;");
 
             var day = new DateTime(2024, 3, 5);
-            var items = new[] { new Item("a", "b", day, day.AddHours(1)) { Priority = 2 }, new Item("b", "a", day, day.AddHours(2)) { Priority = 1 }, new Item("c", "c", day.AddHours(-1), day) { Priority = 3 } };
+            // d is the occurrence on that day of a weekly event; it sorts by its master's values.
+            var items = new[] { new Item("a", "b", day, day.AddHours(1)) { Priority = 2 }, new Item("b", "a", day, day.AddHours(2)) { Priority = 1 }, new Item("c", "c", day.AddHours(-1), day) { Priority = 3 },
+                new Item("d", "d", day.AddDays(-7), day.AddDays(-7).AddHours(3)) { Priority = 9, Recurrence = RecurrenceRule.Weekly().Times(2).Encode() } };
             Func<string, string> order = expr =>
             {
                 var mappings = Item.Mappings();
                 mappings.SortFields = SortExpression.Parse(expr);
-                var events = items.Select(i => EventDataLoader.ParseDataItem(i, mappings)).ToList();
+                var events = EventDataLoader.Load(items, mappings, e => null, DayOfWeek.Monday, day, day.AddDays(1));
                 events.Sort(new EventComparerCustom(mappings.SortFields.Directions));
-                return String.Join("", events.Select(e => e.Id));
+                return String.Join("", events.Select(e => e.Id ?? e.RecurrentMasterId));
             };
-            Assert.Equal("cba", order("start"));
-            Assert.Equal("cab", order("start asc, text desc"));
-            Assert.Equal("bac", order("priority"));
-            Assert.Equal("cab", order("Priority desc"));
+            Assert.Equal("cdba", order("start"));
+            Assert.Equal("cdab", order("start asc, text desc"));
+            Assert.Equal("bacd", order("priority"));
+            Assert.Equal("dcab", order("Priority desc"));
         }
 
         private static List<DateTime> Starts(RecurrenceRule rule, DateTime start, params RecurEx[] exceptions)

@@ -123,6 +123,7 @@ namespace Backend.Tests
             var month = new MyMonth { ShowWeekend = false };
             var answer = Host.Answer(month.CallBack(Host.Post("Init", "{}", "{'startDate': '2024-03-20T00:00:00'}")));
             Assert.Equal(new[] { "Mo", "Tu", "We", "Th", "Fr" }, answer["headers"].Cast<JsonData>().Select(h => (string)h["html"]));
+            Assert.Equal("2024-03-20T00:00:00", (string)answer["startDate"]);
             var cells = answer["cells"].Cast<JsonData>().ToList();
             Assert.Equal(25, cells.Count);
             Assert.Equal("2024-02-26T00:00:00", (string)cells[0]["start"]);

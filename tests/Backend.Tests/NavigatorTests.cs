@@ -26,7 +26,9 @@ namespace Backend.Tests
                 {
                     new Item("1", "Trip", new DateTime(2024, 3, 5, 10, 0, 0), new DateTime(2024, 3, 7)),
                     new Item("2", "Gym", new DateTime(2024, 3, 19, 18, 0, 0), new DateTime(2024, 3, 19, 19, 0, 0)) { Recurrence = RecurrenceRule.Weekly().Encode() },
-                    new Item("3", "Old", new DateTime(2024, 1, 5), new DateTime(2024, 1, 6))
+                    new Item("3", "Old", new DateTime(2024, 1, 5), new DateTime(2024, 1, 6)),
+                    new Item("4", "Review", new DateTime(2024, 4, 1, 9, 0, 0), new DateTime(2024, 4, 1, 10, 0, 0)) { Recurrence = RecurrenceRule.Weekly(DayOfWeek.Monday).Times(10).Encode() },
+                    new Item("5", "Review", new DateTime(2024, 5, 31, 9, 0, 0), new DateTime(2024, 5, 31, 10, 0, 0)) { Recurrence = RecurrenceRule.EncodeException("4", new DateTime(2024, 6, 3, 9, 0, 0), false) }
                 };
                 EventsFromEnumerable(items, Item.Mappings());
                 Update();
@@ -56,6 +58,10 @@ namespace Backend.Tests
             Assert.Equal(1, answer["cells"].Count);
             Assert.Equal("2024-03-08T00:00:00", (string)answer["cells"][0]["start"]);
             Assert.Equal("payday", (string)answer["cells"][0]["cssClass"]);
+
+            // The review of Monday Jun 3, after the visible range, was moved into it.
+            answer = Host.Answer(new MyNavigator().CallBack(Host.Post("VisibleRangeChanged", "{}", "{'startDate': '2024-05-01T00:00:00', 'showMonths': 1}")));
+            Assert.Contains("2024-05-31T00:00:00", answer["busy"].Cast<JsonData>().Select(d => (string)d));
         }
 
         [Fact]

@@ -35,6 +35,12 @@ namespace Backend.Tests
                 Update();
             }
 
+            protected override void OnCommand(CommandArgs e)
+            {
+                StartDate = StartDate.AddDays(Days);
+                Update();
+            }
+
             protected override void OnEventMove(EventMoveArgs e)
             {
                 var item = Items.Single(i => i.Id == e.Id);
@@ -142,6 +148,15 @@ namespace Backend.Tests
             Assert.Equal(new[] { "4", "5" }, header.Where(c => (int)c["level"] == 0).Select(c => (string)c["innerHTML"]));
             Assert.Equal("2024-03-05T00:00:00", (string)header.First(c => (int)c["level"] == 0)["end"]);
             Assert.Equal("09:00", (string)header.Where(c => (int)c["level"] == 1).ElementAt(9)["innerHTML"]);
+
+            answer = Host.Answer(new MyScheduler().CallBack(Host.Post("Init", "{}", "{'startDate': '2024-03-04T00:00:00', 'days': 1, 'scale': 'Minute'}")));
+            Assert.Equal(1440, answer["timeline"].Count);
+            Assert.Equal("2024-03-04T00:00:00", (string)answer["timeline"][0]["start"]);
+
+            // The start date that a handler moves comes back in the header of the next callback.
+            answer = Host.Answer(new MyScheduler().CallBack(Host.Post("Command", "{'command': 'next'}", "{'startDate': '2024-03-04T00:00:00', 'days': 2}")));
+            Assert.Equal("2024-03-06T00:00:00", (string)answer["startDate"]);
+            Assert.Equal(2, (int)answer["days"]);
         }
     }
 }
