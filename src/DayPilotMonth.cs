@@ -182,7 +182,8 @@ namespace DayPilot.Web.Mvc
         private List<Hashtable> RenderCells()
         {
             var result = new List<Hashtable>();
-            for (var d = VisibleStart; d < VisibleEnd; d = d.AddDays(1))
+            var end = VisibleEnd;
+            for (var d = VisibleStart; d < end; d = d.AddDays(1))
             {
                 if (!ShowWeekend && IsWeekend(d))
                 {
@@ -212,9 +213,10 @@ namespace DayPilot.Web.Mvc
         private List<Hashtable> RenderHeaders()
         {
             var result = new List<Hashtable>();
+            var start = VisibleStart;
             for (int i = 0; i < 7; i++)
             {
-                var d = VisibleStart.AddDays(i);
+                var d = start.AddDays(i);
                 if (!ShowWeekend && IsWeekend(d))
                 {
                     continue;
