@@ -1054,7 +1054,7 @@ namespace DayPilot.Web.Mvc.Export
 
                     // A real start time is shown only on the day the event starts, and only if it
                     // is not at midnight. Earlier days show "~" instead.
-                    if (ep.Event.Start.Date == day.Start && ep.Event.Start.TimeOfDay > TimeSpan.Zero) // real start "time"? (start - 00:00)
+                    if (ep.Event.Start.Date == day.Start.Date && ep.Event.Start.TimeOfDay > TimeSpan.Zero) // real start "time"? (start - 00:00)
                     {
                         item["LeftInnerHTML"] = String.Format("{0:HH:mm}", ep.Event.Start);
                     }
@@ -1065,7 +1065,7 @@ namespace DayPilot.Web.Mvc.Export
 
                     // A real end time is shown only on the matching day; "~" marks events that run
                     // past this day.
-                    if (ep.Event.End == day.Start && ep.Event.End.TimeOfDay > TimeSpan.Zero)
+                    if (ep.Event.End.Date == day.Start.Date && ep.Event.End.TimeOfDay > TimeSpan.Zero)
                     {
                         item["RightInnerHTML"] = String.Format("{0:HH:mm}", ep.Event.End);
                     }
