@@ -55,6 +55,14 @@ namespace Backend.Tests
                 Update();
             }
 
+            protected override void OnBeforeTaskRender(BeforeTaskRenderArgs e)
+            {
+                foreach (var version in e.VersionBoxes)
+                {
+                    version.Html = "<i>plan</i>";
+                }
+            }
+
             protected override void OnIncludeCell(IncludeCellArgs e)
             {
                 if (e.Start.DayOfWeek == DayOfWeek.Sunday)
@@ -89,6 +97,16 @@ namespace Backend.Tests
             answer = Host.Answer(new MyGantt().CallBack(Host.Post("Command", "{'command': 'next'}")));
             Assert.Equal("2024-03-11T00:00:00", (string)answer["startDate"]);
             Assert.Equal(7, (int)answer["days"]);
+
+            // The task's and version's own text is encoded on the right of the bar; Html that a
+            // handler sets on a version box is sent as it is.
+            gantt = new MyGantt();
+            gantt.Tasks[0].Text = "<b>Design</b>";
+            gantt.Tasks[0].Versions.Add(new TaskVersion(gantt.StartDate, gantt.StartDate.AddDays(1)) { Text = "<b>v1</b>" });
+            answer = Host.Answer(gantt.CallBack(Host.Post("Init", "{}")));
+            Assert.Equal("&lt;b&gt;Design&lt;/b&gt;", (string)answer["tasks"][0]["box"]["htmlRight"]);
+            Assert.Equal("&lt;b&gt;v1&lt;/b&gt;", (string)answer["tasks"][0]["versions"][0]["htmlRight"]);
+            Assert.Equal("<i>plan</i>", (string)answer["tasks"][0]["versions"][0]["html"]);
             var error = Assert.Throws<ArgumentException>(() => new MyGantt().CallBack(Host.Post("TaskFly", "{}")));
             Assert.Contains("TaskFly", error.Message);
         }

@@ -370,9 +370,9 @@ namespace DayPilot.Web.Mvc.Events.Gantt
                 DeleteEnabled = true;
                 BarVisible = true;
 
-                // The task text goes to the right of the bar by default; set HtmlRight to null or
-                // empty to leave it out.
-                HtmlRight = args.Task.Text;
+                // The encoded task text goes to the right of the bar by default; set HtmlRight to
+                // null or empty to leave it out.
+                HtmlRight = Encoder.HtmlEncode(args.Task.Text);
             }
 
             public string BackgroundImage { get; set; }
@@ -549,7 +549,7 @@ namespace DayPilot.Web.Mvc.Events.Gantt
                 this.version = version;
 
                 BarVisible = true;
-                HtmlRight = version.Text;
+                HtmlRight = Encoder.HtmlEncode(version.Text);
 
                 Start = version.Start;
                 End = version.End;
@@ -639,11 +639,15 @@ namespace DayPilot.Web.Mvc.Events.Gantt
                     h["backColor"] = BackgroundColor;
                 }
 
-                // html is sent only when Html is null, as the version's percent text; a Html value
-                // set on the box is not sent.
+                // A null Html falls back to the version's percent text; a Html value set on the
+                // box is sent as it is.
                 if (Html == null)
                 {
                     h["html"] = version.Complete + "%";
+                }
+                else
+                {
+                    h["html"] = Html;
                 }
 
                 if (!String.IsNullOrEmpty(HtmlRight))
