@@ -115,11 +115,12 @@ namespace DayPilot.Web.Mvc.Data
         /// </summary>
         internal string GetHash()
         {
-            // ASCII encoding turns any non-ASCII character into '?' before hashing.
-            var raw = Encoding.ASCII.GetBytes(SimpleJsonSerializer.Serialize(GetList()));
-            var sha = new SHA1CryptoServiceProvider();
-            // The 20-byte SHA-1 digest in Base64 is always 28 characters long.
-            return Convert.ToBase64String(sha.ComputeHash(raw));
+            var raw = Encoding.UTF8.GetBytes(SimpleJsonSerializer.Serialize(GetList()));
+            using (var sha = new SHA1CryptoServiceProvider())
+            {
+                // The 20-byte SHA-1 digest in Base64 is always 28 characters long.
+                return Convert.ToBase64String(sha.ComputeHash(raw));
+            }
         }
 
     }

@@ -232,6 +232,7 @@ namespace DayPilot.Web.Mvc.Export
             Bitmap img = ExportBitmap();
             var stream = new MemoryStream();
             img.Save(stream, format);
+            img.Dispose();
             // Rewind so the caller can read or copy the image from the first byte.
             stream.Seek(0, System.IO.SeekOrigin.Begin);
             return stream;
@@ -375,6 +376,7 @@ namespace DayPilot.Web.Mvc.Export
                 Rectangle cropRect = new Rectangle(0, ScrollPos, width, height);
 
                 g.DrawImage(innerImage, 0, marginTop + 1, cropRect, GraphicsUnit.Pixel);
+                innerImage.Dispose();
             }
 
 
@@ -383,6 +385,7 @@ namespace DayPilot.Web.Mvc.Export
             // Vertical separator between the hour column and the day columns.
             g.DrawLine(new Pen(theme.BorderColor), hourWidth, 0, hourWidth, height - 1);
             g.DrawRectangle(new Pen(theme.BorderColor), 0, 0, width - 1, height - 1);
+            g.Dispose();
 
             return image;
         }
@@ -702,6 +705,7 @@ namespace DayPilot.Web.Mvc.Export
             }
 
             DrawEvents(g);
+            g.Dispose();
 
             return buffer;
         }

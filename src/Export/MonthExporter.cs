@@ -45,6 +45,7 @@ namespace DayPilot.Web.Mvc.Export {
 
             MemoryStream ms = new MemoryStream();
             bitmap.Save(ms, format);
+            bitmap.Dispose();
             // Rewind the stream so the caller can read the saved image from its first byte without
             // seeking.
             ms.Seek(0, SeekOrigin.Begin);
@@ -79,6 +80,7 @@ namespace DayPilot.Web.Mvc.Export {
 
             // border
             g.DrawRectangle(new Pen(theme.BorderColor, 1.0f), 0, 0, width - 1, height - 1);
+            g.Dispose();
 
             return bitmap;
         }
@@ -197,6 +199,7 @@ namespace DayPilot.Web.Mvc.Export {
                     int top = GetRowTop(row);
                     
                     g.DrawImage(image, left, top);
+                    image.Dispose();
                     row++;
                 }
 
@@ -259,6 +262,7 @@ namespace DayPilot.Web.Mvc.Export {
                 row++;
 
             }
+            g.Dispose();
 
             return bitmap;
         }
