@@ -113,19 +113,19 @@ namespace DayPilot.Web.Mvc.Export
                 switch (config.WeekStarts)
                 {
                     case WeekStarts.Sunday:
-                        return System.DayOfWeek.Sunday;
+                        return DayOfWeek.Sunday;
                     case WeekStarts.Monday:
-                        return System.DayOfWeek.Monday;
+                        return DayOfWeek.Monday;
                     case WeekStarts.Tuesday:
-                        return System.DayOfWeek.Tuesday;
+                        return DayOfWeek.Tuesday;
                     case WeekStarts.Wednesday:
-                        return System.DayOfWeek.Wednesday;
+                        return DayOfWeek.Wednesday;
                     case WeekStarts.Thursday:
-                        return System.DayOfWeek.Thursday;
+                        return DayOfWeek.Thursday;
                     case WeekStarts.Friday:
-                        return System.DayOfWeek.Friday;
+                        return DayOfWeek.Friday;
                     case WeekStarts.Saturday:
-                        return System.DayOfWeek.Saturday;
+                        return DayOfWeek.Saturday;
                     case WeekStarts.Auto:
                         // Auto follows the culture of the calling thread, so the same config can
                         // start weeks on different days for different requests.
@@ -139,11 +139,11 @@ namespace DayPilot.Web.Mvc.Export
         private int GetWidth()
         {
             // With no Width set, the image is a fixed 1000 pixels wide.
-            const int wrap = 1000;
+            const int defaultWidth = 1000;
 
             if (String.IsNullOrEmpty(config.Width))
             {
-                return wrap;
+                return defaultWidth;
             }
             if (config.Width.Contains("%"))
             {
@@ -152,7 +152,7 @@ namespace DayPilot.Web.Mvc.Export
                 bool success = Int32.TryParse(config.Width.Replace("%", ""), out w);
                 if (success)
                 {
-                    return wrap * w / 100;
+                    return defaultWidth * w / 100;
                 }
             }
             if (config.Width.Contains("px"))
@@ -189,7 +189,7 @@ namespace DayPilot.Web.Mvc.Export
             get {
                 // Only scrollable height modes get an offset. Full and BusinessHoursNoScroll
                 // always render from the top of the grid.
-                if ((config.HeightSpec != DayPilot.Web.Mvc.Enums.Calendar.HeightSpec.Full) && (config.HeightSpec != DayPilot.Web.Mvc.Enums.Calendar.HeightSpec.BusinessHoursNoScroll))
+                if ((config.HeightSpec != HeightSpec.Full) && (config.HeightSpec != HeightSpec.BusinessHoursNoScroll))
                 {
                     int cellHeight = config.CellHeight;
                     int scrollHour = config.ScrollPositionHour ?? 0;
@@ -197,12 +197,10 @@ namespace DayPilot.Web.Mvc.Export
                     // The result is a pixel offset into the scroll area: hours times cells per
                     // hour times cell height. Example: CellHeight 20, CellDuration 30, hour 8
                     // gives 20*8*60/30 = 320 pixels.
-                    int ScrollTop = cellHeight * scrollHour;
-                    int ScrollMinutes = ScrollTop * 60;
-                    int time = config.CellDuration;
-                    int ScrollCell = Convert.ToInt32(ScrollMinutes/time);
+                    int scrollTop = cellHeight * scrollHour;
+                    int scrollMinutes = scrollTop * 60;
 
-                    return ScrollCell;
+                    return scrollMinutes / config.CellDuration;
 
                 }
                 else
@@ -536,9 +534,7 @@ namespace DayPilot.Web.Mvc.Export
             // inclusive.
             int span = cols[column].GetChildrenCount(config.HeaderLevels);
 
-            int end = start + span - 1;
-            
-            return end;
+            return start + span - 1;
         }
 
 
@@ -551,18 +547,15 @@ namespace DayPilot.Web.Mvc.Export
             int start = (config.ViewType == ViewType.Resources) ? GetStartColumn(column, level) : column;
             int end = (config.ViewType == ViewType.Resources) ? GetEndColumn(column, level) : column;
 
-            int x = config.HourWidth;
-            int h = config.HeaderHeight + 1;
-
-            int left = 1;
+            int border = 1;
 
             // The left edge starts after the hour column and adds the widths of all leaf columns
             // before the start column.
-            int width = x;
+            int left = config.HourWidth;
 
             for (int i = 0; i < start; i++)
             {
-                width += GetColumnWidth(i);
+                left += GetColumnWidth(i);
             }
 
             int top = 0;
@@ -570,28 +563,26 @@ namespace DayPilot.Web.Mvc.Export
             {
                 // Each lower level moves down one header height plus its 1px separator. Example:
                 // level 2 with HeaderHeight 20 gives 1 + 21 - 1 = 21.
-                top = left + (level - 1) * (config.HeaderHeight + 1) - 1;
+                top = border + (level - 1) * (config.HeaderHeight + 1) - 1;
             }
 
-            int height = h;
+            int height = config.HeaderHeight + 1;
 
-            int traceWidth = 0;
+            int width = 0;
             for (int i = start; i <= end; i++)
             {
-                traceWidth += GetColumnWidth(i);
+                width += GetColumnWidth(i);
             }
 
-            Rectangle rect = new Rectangle(width, top, traceWidth, height);
-            Rectangle rect2 = new Rectangle(width + margin, top + margin, traceWidth - margin, height - margin);
+            Rectangle rect = new Rectangle(left, top, width, height);
+            Rectangle rect2 = new Rectangle(left + margin, top + margin, width - margin, height - margin);
             
 
             StringFormat f = new StringFormat();
             f.Alignment = StringAlignment.Center;
 
-#pragma warning disable 612,618
             // An empty color from the header args falls back to the theme header color.
             Color nameColor = String.IsNullOrEmpty(ea.BackgroundColor) ? theme.HourNameBackColor : ColorTranslator.FromHtml(ea.BackgroundColor);
-#pragma warning restore 612,618
             if (nameColor == Color.Empty)
             {
                 nameColor = Color.White;
@@ -615,7 +606,7 @@ namespace DayPilot.Web.Mvc.Export
 
         private void DrawAllDayHeaderRect(Graphics g, int column)
         {
-            int top = AllDayHeaderHeight + 1; 
+            int height = AllDayHeaderHeight + 1;
             int width = GetColumnWidth(column);
 
             int levels = config.ViewType == ViewType.Days ? 1 : config.HeaderLevels;
@@ -624,16 +615,13 @@ namespace DayPilot.Web.Mvc.Export
             // differs, because it absorbs the rounding remainder.
             int w = GetColumnWidth(0);
 
-            int hourColumnWidth = config.HourWidth;
-
-            int left = 0;
-            int x = column * w + hourColumnWidth;
+            int x = column * w + config.HourWidth;
 
             // The all-day strip sits directly below the header levels. Day views always count a
             // single level.
-            int y = left + levels*(config.HeaderHeight + 1);
+            int y = levels*(config.HeaderHeight + 1);
 
-            Rectangle rect = new Rectangle(x, y, width, top);
+            Rectangle rect = new Rectangle(x, y, width, height);
 
             Color nameColor = theme.HourNameBackColor;
             if (nameColor == Color.Empty)
@@ -668,9 +656,7 @@ namespace DayPilot.Web.Mvc.Export
 
         private int GetInnerHeight()
         {
-            int cellCount = GetCellCount();
-            int innerHeight = cellCount * config.CellHeight;
-            return innerHeight;
+            return GetCellCount() * config.CellHeight;
         }
 
         private Image GetScrollArea()
@@ -1120,7 +1106,7 @@ namespace DayPilot.Web.Mvc.Export
                 if (config.HeightSpec == HeightSpec.BusinessHoursNoScroll)
                 {
                     // Only the hour is used from this value. The 1900 date part is a carrier.
-                    return new DateTime(1900, 1, 1, config.BusinessBeginsHour, 0, 0); ;
+                    return new DateTime(1900, 1, 1, config.BusinessBeginsHour, 0, 0);
                 }
                 else
                 {
@@ -1246,9 +1232,7 @@ namespace DayPilot.Web.Mvc.Export
         {
             // Example: 3 hours after the day start with 20px cells of 30 minutes gives 3*40 = 120
             // pixels.
-            int val = (int) Math.Floor((time - dayStart).TotalHours*((config.CellHeight * 60) / config.CellDuration));
-
-            return val;
+            return (int) Math.Floor((time - dayStart).TotalHours*((config.CellHeight * 60) / config.CellDuration));
         }
 
         private void PrepareEventsRows()
@@ -1432,9 +1416,7 @@ namespace DayPilot.Web.Mvc.Export
             }
 
             internal int GetStartColumn(Event ev) {
-                DateTime partStart = GetPartStart(ev);
-                int x = DaysDiff(Start, partStart);
-                return x;
+                return DaysDiff(Start, GetPartStart(ev));
             }
 
             /// <summary>
@@ -1481,10 +1463,7 @@ namespace DayPilot.Web.Mvc.Export
 
             internal int GetWidth(Event ev)
             {
-                DateTime partStart = GetPartStart(ev);
-                DateTime partEnd = GetPartEnd(ev);
-                int x = DaysSpan(partStart, partEnd) + 1;
-                return x;
+                return DaysSpan(GetPartStart(ev), GetPartEnd(ev)) + 1;
             }
 
             /// <summary>
@@ -1522,7 +1501,6 @@ namespace DayPilot.Web.Mvc.Export
             // all columns start indexes are 0-based
             internal bool IsFree(int colStart, int colWidth)
             {
-                bool free = true;
                 foreach (EventPart e in events)
                 {
                     // Column ranges are inclusive at both ends, so touching ranges overlap only
@@ -1532,7 +1510,7 @@ namespace DayPilot.Web.Mvc.Export
                         return false;
                     }
                 }
-                return free;
+                return true;
             }
 
             internal void AddEvent(Event ev, int colStart, int colWidth, int row, int index, Row thisRow)
@@ -1543,8 +1521,6 @@ namespace DayPilot.Web.Mvc.Export
                 p.ColWidth = colWidth;
                 p.ThisRow = thisRow;
                 p.Line = index;
-
-                p.ThisRow = thisRow;
                 events.Add(p);
             }
 
@@ -1628,8 +1604,7 @@ namespace DayPilot.Web.Mvc.Export
                 // Each line is one event height plus a 2px gap, and there is one extra gap at the
                 // bottom. There is always at least one line. Example: 2 lines of 25 give 50 + 6 =
                 // 56.
-                int height = maxLines * config.AllDayEventHeight + (maxLines + 1) * 2;
-                return height;
+                return maxLines * config.AllDayEventHeight + (maxLines + 1) * 2;
             }
         }
 
@@ -1680,8 +1655,7 @@ namespace DayPilot.Web.Mvc.Export
 
         private BeforeEventRecurrenceArgs DoBeforeEventRecurrence(Event ev)
         {
-            var args = new BeforeEventRecurrenceArgs(ev);
-            return args;
+            return new BeforeEventRecurrenceArgs(ev);
         }
 
         private bool IsBusinessCell(DateTime start)
