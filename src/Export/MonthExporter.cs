@@ -7,7 +7,6 @@ using System.Drawing.Text;
 using System.IO;
 using DayPilot.Web.Mvc.Enums.Month;
 using DayPilot.Web.Mvc.Recurrence;
-using RecurEvent = DayPilot.Web.Mvc.Recurrence.RecurEvent;
 
 namespace DayPilot.Web.Mvc.Export {
     /// <summary>
@@ -530,12 +529,11 @@ namespace DayPilot.Web.Mvc.Export {
                 Hashtable header = headers[i];
 
                 if (!config.ShowWeekend) {
-                    DateTime firstDay = config.FirstDay;
-                    DateTime day = firstDay.AddDays(i);
+                    DateTime day = config.FirstDay.AddDays(i);
                     if (day.DayOfWeek == DayOfWeek.Saturday) {
                         continue;
                     }
-                    if (config.FirstDay.AddDays(i).DayOfWeek == DayOfWeek.Sunday) {
+                    if (day.DayOfWeek == DayOfWeek.Sunday) {
                         continue;
                     }
                 }
@@ -598,16 +596,16 @@ namespace DayPilot.Web.Mvc.Export {
         private int GetWidth() {
             // Percentages are taken of this 1000px base. For example, "50%" gives 500px. An empty
             // width uses the full 1000px.
-            int maxWidth = 1000;
+            const int defaultWidth = 1000;
             if (String.IsNullOrEmpty(config.Width)) {
-                return maxWidth;
+                return defaultWidth;
             }
 
             if (config.Width.Contains("%")) {
                 Int32 percentage;
                 bool parse = Int32.TryParse(config.Width.Replace("%", ""), out percentage);
                 if (parse) {
-                    return (maxWidth * percentage) / 100;
+                    return (defaultWidth * percentage) / 100;
                 }
             }
 
@@ -650,8 +648,7 @@ namespace DayPilot.Web.Mvc.Export {
         }
 
         private Events.Month.BeforeEventRecurrenceArgs DoBeforeEventRecurrence(Data.Event ev) {
-            Events.Month.BeforeEventRecurrenceArgs args = new Events.Month.BeforeEventRecurrenceArgs(ev, new string[0]);
-            return args;
+            return new Events.Month.BeforeEventRecurrenceArgs(ev, new string[0]);
         }
 
         private void PrepareEvents() {
@@ -979,7 +976,7 @@ namespace DayPilot.Web.Mvc.Export {
                 }
                 DateTime lastDayOfMonth = config.FirstDayOfMonth.AddMonths(1).AddDays(-1);
 
-                DateTime lastDay = DayPilot.Web.Mvc.Utils.Week.FirstDayOfWeek(lastDayOfMonth, config.ResolvedWeekStart);
+                DateTime lastDay = Utils.Week.FirstDayOfWeek(lastDayOfMonth, config.ResolvedWeekStart);
 
                 // When the week containing the month's last day starts on that day and it is a
                 // weekend day, the code steps back a week.
@@ -1005,7 +1002,7 @@ namespace DayPilot.Web.Mvc.Export {
 
         private static DateTime GetStart(int year, int month, DayOfWeek weekStart) {
             DateTime firstDay = new DateTime(year, month, 1);
-            return DayPilot.Web.Mvc.Utils.Week.FirstDayOfWeek(firstDay, weekStart);
+            return Utils.Week.FirstDayOfWeek(firstDay, weekStart);
         }
     }
 }
