@@ -844,16 +844,16 @@ namespace DayPilot.Web.Mvc.Data
     /// </summary>
     internal class GanttTimeHeaderParent : ITimeHeaderParent
     {
-        private DayPilotGantt _scheduler;
+        private DayPilotGantt _gantt;
 
-        internal GanttTimeHeaderParent(DayPilotGantt scheduler)
+        internal GanttTimeHeaderParent(DayPilotGantt gantt)
         {
-            _scheduler = scheduler;
+            _gantt = gantt;
         }
 
         public DateTime VisibleStart
         {
-            get { return _scheduler.VisibleStart; }
+            get { return _gantt.VisibleStart; }
         }
 
         public bool DaysMode
@@ -865,12 +865,12 @@ namespace DayPilot.Web.Mvc.Data
 
         public DateTime VisibleEnd
         {
-            get { return _scheduler.VisibleEnd; }
+            get { return _gantt.VisibleEnd; }
         }
 
         public DateTime StartDate
         {
-            get { return _scheduler.StartDate; }
+            get { return _gantt.StartDate; }
         }
 
         public TimeHeaderCollection TimeHeadersResolved
@@ -878,12 +878,12 @@ namespace DayPilot.Web.Mvc.Data
             // Returns the Gantt's TimeHeaders as they are, while the scheduler adapter returns its
             // resolved collection; this getter can be null when the Gantt's TimeHeaders were set
             // to null.
-            get { return _scheduler.TimeHeaders; }
+            get { return _gantt.TimeHeaders; }
         }
 
         public GroupBy CellGroupBy
         {
-            get { return _scheduler.CellGroupBy; }
+            get { return _gantt.CellGroupBy; }
         }
 
         public string HourNameBackColor
@@ -895,27 +895,27 @@ namespace DayPilot.Web.Mvc.Data
 
         public System.Globalization.DateTimeFormatInfo DateTimeFormatInfo
         {
-            get { return _scheduler.DateTimeFormatInfo; }
+            get { return _gantt.DateTimeFormatInfo; }
         }
 
         public bool ShowNonBusiness
         {
-            get { return _scheduler.ShowNonBusiness; }
+            get { return _gantt.ShowNonBusiness; }
         }
 
         public int BusinessBeginsHour
         {
-            get { return _scheduler.BusinessBeginsHour; }
+            get { return _gantt.BusinessBeginsHour; }
         }
 
         public int BusinessEndsHour
         {
-            get { return _scheduler.BusinessEndsHour; }
+            get { return _gantt.BusinessEndsHour; }
         }
 
         public System.Globalization.Calendar Calendar
         {
-            get { return _scheduler.Calendar; }
+            get { return _gantt.Calendar; }
         }
 
         /// <summary>
@@ -924,49 +924,43 @@ namespace DayPilot.Web.Mvc.Data
         /// </summary>
         public DayOfWeek ResolvedWeekStart
         {
-            get { return _scheduler.ResolvedWeekStart; }
+            get { return _gantt.ResolvedWeekStart; }
         }
 
         public TimeFormat TimeFormat
         {
-            get { return _scheduler.TimeFormat; }
+            get { return _gantt.TimeFormat; }
         }
-
-        /// <summary>
-        /// Explicit interface member that forwards to the public Scale property below, so both
-        /// routes return the same value.
-        /// </summary>
-        TimeScale ITimeHeaderParent.Scale => Scale;
 
         public TimeScale Scale
         {
-            get { return _scheduler.Scale; }
+            get { return _gantt.Scale; }
         }
 
         public TimeCellCollection Timeline
         {
-            get { return _scheduler.Timeline; }
+            get { return _gantt.Timeline; }
         }
 
         public int CellWidth
         {
-            get { return _scheduler.CellWidth; }
+            get { return _gantt.CellWidth; }
         }
 
         public DateTime EndDate
         {
-            get { return _scheduler.EndDate; }
+            get { return _gantt.EndDate; }
         }
 
         public int CellDuration
         {
-            get { return _scheduler.CellDuration; }
+            get { return _gantt.CellDuration; }
         }
 
         public bool FixedCellWidth
         {
             // Only CellWidthSpec.Fixed counts as fixed; every other width mode reports false.
-            get { return _scheduler.CellWidthSpec == CellWidthSpec.Fixed; }
+            get { return _gantt.CellWidthSpec == CellWidthSpec.Fixed; }
         }
 
         public void DoBeforeTimeHeaderRender(Events.Scheduler.BeforeTimeHeaderRenderArgs ea)
@@ -975,7 +969,7 @@ namespace DayPilot.Web.Mvc.Data
             // the same cell, so Gantt handlers see their own argument type; changes made to args
             // are not copied back to ea here.
             var args = Events.Gantt.BeforeTimeHeaderRenderArgs.FromCell(ea.Cell);
-            _scheduler.DoBeforeTimeHeaderRender(args);
+            _gantt.DoBeforeTimeHeaderRender(args);
         }
 
         public bool DoIncludeCell(DateTime start, DateTime end, bool visible)
@@ -986,7 +980,7 @@ namespace DayPilot.Web.Mvc.Data
             args.Visible = visible;
             // The Gantt handler may change args.Visible; the returned value is what decides
             // whether the cell is kept, not the visible flag that was passed in.
-            _scheduler.DoIncludeCell(args);
+            _gantt.DoIncludeCell(args);
             return args.Visible;
         }
     }
