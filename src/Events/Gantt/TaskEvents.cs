@@ -76,10 +76,5 @@ namespace DayPilot.Web.Mvc.Events.Gantt
         public string Resource { get; private set; }
 
         public string Text { get; private set; }
-
-        internal static TaskBubbleArgs fromJson(JsonData parameters, JsonData data)
-        {
-            return new TaskBubbleArgs(parameters, data);
-        }
     }
 }

@@ -65,12 +65,6 @@ namespace DayPilot.Web.Mvc.Events.Month
         /// </summary>
         public string ContextMenuClientName { get; set; }
 
-        /// <summary>
-        /// Internal alias. This, InnerHtml and Html all read and write the same value.
-        /// </summary>
-        [Obsolete("Use .Html instead.")]
-        internal string InnerHTML { get { return Html; } set { Html = value; } }
-
 
         /// <summary>
         /// Defines whether the event bar (vertical color bar on the left side) is visible.

@@ -41,13 +41,5 @@ namespace DayPilot.Web.Mvc.Events.Month
         public TagCollection Tag { get; private set; }
 
         public string Text { get; private set; }
-
-        /// <summary>
-        /// Builds the same result as FromJson.
-        /// </summary>
-        internal static EventBubbleArgs fromJson(JsonData parameters, string[] p, JsonData data)
-        {
-            return new EventBubbleArgs(parameters, p, data);
-        }
     }
 }

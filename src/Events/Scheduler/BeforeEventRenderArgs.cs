@@ -161,12 +161,6 @@ namespace DayPilot.Web.Mvc.Events.Scheduler
         public bool EventMoveHorizontalEnabled { get; set; }
 
         /// <summary>
-        /// HTML content displayed in the event box.
-        /// </summary>
-        [Obsolete("Use .Html instead.")]
-        internal string InnerHTML { get { return Html; } set { Html = value; } }
-
-        /// <summary>
         /// HTML content displayed in the event bubble.
         /// </summary>
         [Obsolete("Use .BubbleHtml instead.")]

@@ -73,17 +73,6 @@ namespace DayPilot.Web.Mvc.Events.Scheduler
         }
 
         /// <summary>
-        /// HTML content of the cell.
-        /// </summary>
-        internal string InnerHTML
-        {
-            // Internal alias that goes through InnerHtml, so both names update the same cell
-            // field.
-            get { return InnerHtml; } 
-            set { InnerHtml = value; } 
-        }
-
-        /// <summary>
         /// Level (header row). Used only in hierarchical headers defined using TimeHeaders.
         /// </summary>
         public int Level

@@ -70,13 +70,5 @@ namespace DayPilot.Web.Mvc.Events.Scheduler
             get;
             private set;
         }
-
-        /// <summary>
-        /// Builds the same object as FromJson.
-        /// </summary>
-        internal static EventBubbleArgs fromJson(JsonData parameters, JsonData data)
-        {
-            return new EventBubbleArgs(parameters, data);
-        }
     }
 }
