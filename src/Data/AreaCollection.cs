@@ -20,7 +20,7 @@ namespace DayPilot.Web.Mvc.Data
         {
             get
             {
-                return ((Area)(List[index]));
+                return (Area)List[index];
             }
             set
             {

@@ -53,7 +53,7 @@ namespace DayPilot.Web.Mvc.Events.Common
         {
             get
             {
-                return Recurrent && Value != null;
+                return Recurrent && Id != null;
             }
         }
 
@@ -64,7 +64,7 @@ namespace DayPilot.Web.Mvc.Events.Common
         {
             get
             {
-                return !(RecurrentMasterId == null);
+                return RecurrentMasterId != null;
             }
         }
 

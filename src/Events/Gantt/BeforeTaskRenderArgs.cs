@@ -38,7 +38,7 @@ namespace DayPilot.Web.Mvc.Events.Gantt
             // This goes through the PercentComplete setter, which also writes Box.Html, so Box
             // must already exist here.
             e.PercentComplete = task.Complete;
-            e.VersionBoxes = new List<BeforeTaskRenderArgs.TaskVersionBox>();
+            e.VersionBoxes = new List<TaskVersionBox>();
 
             foreach (var version in task.Versions)
             {
@@ -82,14 +82,7 @@ namespace DayPilot.Web.Mvc.Events.Gantt
             Tags = new TaskTagDictionary();
             foreach (string key in this.Task.Tags.Keys)
             {
-                if (this.Task.Tags[key] != null)
-                {
-                    Tags[key] = this.Task.Tags[key];
-                }
-                else
-                {
-                    Tags[key] = null;
-                }
+                Tags[key] = this.Task.Tags[key];
             }
             
         }

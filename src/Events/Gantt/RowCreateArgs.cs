@@ -16,8 +16,7 @@ namespace DayPilot.Web.Mvc.Events.Gantt
 
         internal static RowCreateArgs FromJson(JsonData parameters, JsonData data)
         {
-            var e = new RowCreateArgs(parameters, data);
-            return e;
+            return new RowCreateArgs(parameters, data);
         }
 
     }

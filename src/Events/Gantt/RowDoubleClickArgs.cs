@@ -17,8 +17,7 @@ namespace DayPilot.Web.Mvc.Events.Gantt
 
         internal static RowDoubleClickArgs FromJson(JsonData parameters, JsonData data, TaskCollection tasks)
         {
-            var e = new RowDoubleClickArgs(parameters, data, tasks);
-            return e;
+            return new RowDoubleClickArgs(parameters, data, tasks);
         }
 
     }

@@ -21,8 +21,7 @@ namespace DayPilot.Web.Mvc.Events.Gantt
 
         internal static RowClickArgs FromJson(JsonData parameters, JsonData data, TaskCollection tasks)
         {
-            var e = new RowClickArgs(parameters, data, tasks);
-            return e;
+            return new RowClickArgs(parameters, data, tasks);
         }
 
     }
@@ -44,8 +43,7 @@ namespace DayPilot.Web.Mvc.Events.Gantt
 
         internal static RowEditArgs FromJson(JsonData parameters, JsonData data, TaskCollection tasks)
         {
-            var e = new RowEditArgs(parameters, data, tasks);
-            return e;
+            return new RowEditArgs(parameters, data, tasks);
         }
 
     }
@@ -58,12 +56,12 @@ namespace DayPilot.Web.Mvc.Events.Gantt
         public string Command { get; private set; }
 
 
-        internal static RowMenuClickArgs FromJson(JsonData parameters, JsonData data, TaskCollection resources)
+        internal static RowMenuClickArgs FromJson(JsonData parameters, JsonData data, TaskCollection tasks)
         {
             var e = new RowMenuClickArgs();
-            // The task comes from the collection passed in as resources, looked up by
+            // The task comes from the collection passed in as tasks, looked up by
             // parameters["resource"]["id"].
-            e.Task = resources.FindById((string)parameters["resource"]["id"]);
+            e.Task = tasks.FindById((string)parameters["resource"]["id"]);
             e.Data = data;
             e.Command = (string)parameters["command"];
 

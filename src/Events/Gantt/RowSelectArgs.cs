@@ -15,7 +15,7 @@ namespace DayPilot.Web.Mvc.Events.Gantt
             // The row is looked up by id, not by index, so Task depends on what FindById returns
             // for an unknown id.
             Task = tasks.FindById((string)parameters["resource"]["id"]);
-            Change = parseChange(parameters["change"]);
+            Change = ParseChange(parameters["change"]);
             Data = data;
         }
 
@@ -24,7 +24,7 @@ namespace DayPilot.Web.Mvc.Events.Gantt
         /// Matching is case-insensitive; any other string, including a missing value, throws
         /// instead of falling back to a default.
         /// </summary>
-        private RowSelectChange parseChange(JsonData src)
+        private RowSelectChange ParseChange(JsonData src)
         {
             string str = (string) src;
             switch (str.ToUpper())
@@ -48,8 +48,7 @@ namespace DayPilot.Web.Mvc.Events.Gantt
 
         internal static RowSelectArgs FromJson(JsonData parameters, JsonData data, TaskCollection tasks)
         {
-            var args = new RowSelectArgs(parameters, data, tasks);
-            return args;
+            return new RowSelectArgs(parameters, data, tasks);
         }
     }
 }

@@ -70,7 +70,7 @@ namespace DayPilot.Web.Mvc.Events.Month
         {
             get
             {
-                return !(RecurrentMasterId == null);
+                return RecurrentMasterId != null;
             }
         }
     }

@@ -60,7 +60,7 @@ namespace DayPilot.Web.Mvc.Events.Month
         {
             get
             {
-                return !(RecurrentMasterId == null);
+                return RecurrentMasterId != null;
             }
         }
         internal static EventResizeArgs FromJson(JsonData parameters, JsonData data)

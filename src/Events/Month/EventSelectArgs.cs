@@ -22,7 +22,7 @@ namespace DayPilot.Web.Mvc.Events.Month
             // Uses EventInfo, so the resource, all-day flag and recurrence fields are also
             // available here.
             Event = EventInfo.FromJson(parameters["e"]);
-            Change = parseChange(parameters["change"]);
+            Change = ParseChange(parameters["change"]);
             Data = data;
         }
 
@@ -31,7 +31,7 @@ namespace DayPilot.Web.Mvc.Events.Month
             return new EventSelectArgs(parameters, data);
         }
 
-        private EventSelectChange parseChange(JsonData src)
+        private EventSelectChange ParseChange(JsonData src)
         {
             var value = (string)src;
             // Matching ignores case. Only selected and deselected are accepted, anything else

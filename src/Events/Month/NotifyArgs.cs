@@ -31,12 +31,12 @@ namespace DayPilot.Web.Mvc.Events.Month
             }
             foreach (JsonData action in parameters["actions"])
             {
-                result.Queue.Add(fromJson(action));
+                result.Queue.Add(ActionFromJson(action));
             }
             return result;
         }
 
-        private static DayPilotArgs fromJson(JsonData data)
+        private static DayPilotArgs ActionFromJson(JsonData data)
         {
             var name = (string)data["name"];
             switch (name)

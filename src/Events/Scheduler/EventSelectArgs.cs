@@ -17,7 +17,7 @@ namespace DayPilot.Web.Mvc.Events.Scheduler {
         internal EventSelectArgs(JsonData parameters, JsonData data)
         {
             Event = EventInfo.FromJson(parameters["e"]);
-            Change = parseChange(parameters["change"]);
+            Change = ParseChange(parameters["change"]);
             Data = data;
         }
 
@@ -30,7 +30,7 @@ namespace DayPilot.Web.Mvc.Events.Scheduler {
         /// Matching ignores case, so "selected" and "SELECTED" both parse. Any other value throws
         /// instead of falling back to a default.
         /// </summary>
-        private EventSelectChange parseChange(JsonData src)
+        private EventSelectChange ParseChange(JsonData src)
         {
             string value = (string) src;
 

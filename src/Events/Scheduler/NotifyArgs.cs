@@ -41,7 +41,7 @@ namespace DayPilot.Web.Mvc.Events.Scheduler
 
             foreach (JsonData item in parameters["actions"])
             {
-                args.Queue.Add(fromJson(item));
+                args.Queue.Add(ActionFromJson(item));
             }
 
             return args;
@@ -51,7 +51,7 @@ namespace DayPilot.Web.Mvc.Events.Scheduler
         /// Dispatches on the action's "name". An unknown name throws, so one bad action fails the
         /// whole batch and no partial queue is returned.
         /// </summary>
-        private static DayPilotArgs fromJson(JsonData data)
+        private static DayPilotArgs ActionFromJson(JsonData data)
         {
             string name = (string) data["name"];
             switch (name)

@@ -22,9 +22,7 @@ namespace DayPilot.Web.Mvc.Events.Scheduler
         /// </summary>
         internal static RowCreateArgs FromJson(JsonData parameters, JsonData data, ResourceCollection resources)
         {
-            var args =new RowCreateArgs(parameters, data);
-
-            return args;
+            return new RowCreateArgs(parameters, data);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace DayPilot.Web.Mvc.Events.Scheduler
         internal RowSelectArgs(JsonData parameters, JsonData data) 
         {
             Index = (int)parameters["resource"]["index"];
-            Change = parseChange(parameters["change"]);
+            Change = ParseChange(parameters["change"]);
             Data = data;
         }
 
@@ -22,7 +22,7 @@ namespace DayPilot.Web.Mvc.Events.Scheduler
         /// Matching is case-insensitive; any other string, or a null one, throws rather than
         /// returning a default.
         /// </summary>
-        private RowSelectChange parseChange(JsonData src)
+        private RowSelectChange ParseChange(JsonData src)
         {
             string str = (string) src;
             switch (str.ToUpper())
