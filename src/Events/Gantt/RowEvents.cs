@@ -59,8 +59,7 @@ namespace DayPilot.Web.Mvc.Events.Gantt
         internal static RowMenuClickArgs FromJson(JsonData parameters, JsonData data, TaskCollection tasks)
         {
             var e = new RowMenuClickArgs();
-            // The task comes from the collection passed in as tasks, looked up by
-            // parameters["resource"]["id"].
+            // The task is looked up in tasks by parameters["resource"]["id"].
             e.Task = tasks.FindById((string)parameters["resource"]["id"]);
             e.Data = data;
             e.Command = (string)parameters["command"];

@@ -65,7 +65,6 @@ namespace DayPilot.Web.Mvc.Events.Month
         /// </summary>
         public string ContextMenuClientName { get; set; }
 
-
         /// <summary>
         /// Defines whether the event bar (vertical color bar on the left side) is visible.
         /// </summary>
